@@ -1,0 +1,56 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Singleton shell: shows the loading animation on start and maps the Escape (Android back) key to
+/// quit or return to layout 0.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public static GameManager instance;
+
+    [SerializeField]
+    private MonoBehaviour _mainGame;
+
+    internal int currentScene;
+
+    private chanceCalc.Manager _manager;
+
+    private void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else
+        {
+            // Only the component is destroyed, so the GameObject and its other components stay
+            // alive.
+            Destroy(this);
+        }
+    }
+
+    void Start()
+    {
+        UIManager.instance.ShowUpsellLoading();
+        _manager = _mainGame.GetComponent<chanceCalc.Manager>();
+    }
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            // Nothing in these files sets currentScene, so while it stays 0 back always quits.
+            if (currentScene == 0)
+            {
+                Application.Quit();
+            }
+            else
+            {
+                _manager.OpenLayout(0);
+            }
+        }
+    }
+}
