@@ -1,6 +1,19 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum ShiftDirection
+{
+    left = -1,
+    right = 1
+}
+
+[System.Serializable]
+public class Info
+{
+    public RectTransform item;
+    public ShiftDirection dir;
+}
+
 public class UpsellButtonAnimation : MonoBehaviour
 {
     public List<Info> correctedButtons = new List<Info>();

@@ -73,7 +73,8 @@ namespace chanceCalc {
 
   public enum playerType {
     normal,
-    split
+    split,
+    who
 }
 
 }

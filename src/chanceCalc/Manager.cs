@@ -1162,7 +1162,7 @@ namespace chanceCalc
             // Input is a fraction and the output a percentage with a comma decimal. 0.12345 gives
             // 12.3, split into "12" and "3", so the text is "12,3". 1.0 gives "100".
             float tVal = Mathf.Round((float)v * 1000f) / 10f;
-            int iVal = Mathf.RoundToInt(tVal);
+            int iVal = Mathf.FloorToInt(tVal);
             int valuePart = Mathf.RoundToInt((tVal - iVal) * 10f);
 
             if (iVal == 100)

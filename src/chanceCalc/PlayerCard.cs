@@ -201,6 +201,22 @@ namespace chanceCalc
             return AllcardsInSlots;
         }
 
+        /// <summary>
+        /// CheckSlots runs first, so cards reflects the current slots.
+        /// </summary>
+        public bool AllSlotsFilled()
+        {
+            CheckSlots();
+            for (int i = 0; i < cards.Length; i++)
+            {
+                if(cards[i] == Card.None)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public virtual bool hasAcard()
         {
             for (int i = slots.Length, j = 0; j < i; j++)

@@ -84,22 +84,6 @@ namespace chanceCalc
             }
         }
 
-        /// <summary>
-        /// CheckSlots runs first, so cards reflects the current slots.
-        /// </summary>
-        public bool AllSlotsFilled()
-        {
-            CheckSlots();
-            for (int i = 0; i < cards.Length; i++)
-            {
-                if(cards[i] == Card.None)
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
         protected override void Update()
         {
             
