@@ -240,6 +240,7 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map);
             }
             copy.transform.localPosition = original.transform.position;
+            copy.name = original.name + "(Clone)";
             if (running && copy.activeSelf)
                 Activate(copy);
             return copy;
