@@ -270,7 +270,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))))
                         continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
@@ -298,7 +298,7 @@ namespace UnityEngine
                     list.Add(CopyValue(item, map));
                 return list;
             }
-            if (type.IsSerializable && type.Assembly != typeof(object).Assembly)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
             {
                 object copy = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type);
                 CopyFields(value, copy, map);
