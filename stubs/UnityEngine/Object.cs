@@ -131,6 +131,11 @@ namespace UnityEngine
         {
             Engine.SendMessage(this, methodName, value, options);
         }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            Engine.SendMessage(this, methodName, null, options);
+        }
     }
 
     public class Component : Object
@@ -159,7 +164,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            go.SendMessage(methodName, null, options);
+            go.SendMessage(methodName, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
