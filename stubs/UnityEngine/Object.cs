@@ -59,8 +59,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is Component c)
-                return Engine.Clone(c.gameObject).GetComponent(c.GetType()) as T;
             return Engine.Clone((GameObject)(Object)original) as T;
         }
     }
