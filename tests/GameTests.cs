@@ -12,6 +12,9 @@ namespace Tests
             Assert.Equal("12,6", Manager.makePlayerText(0.126));
             Assert.Equal("16,7", Manager.makePlayerText(1.0 / 6));
             Assert.Equal("100", Manager.makePlayerText(1.0));
+            Assert.Equal("23,9", Manager.makePlayerText2(23.94));
+            Assert.Equal("45,5", Manager.makePlayerText2(45.57));
+            Assert.Equal("100", Manager.makePlayerText2(100));
         }
 
         static ThreadedJob WaitFinished(string key)

@@ -1190,7 +1190,7 @@ namespace chanceCalc
             // Input is already a percentage and is floored to one decimal. 45.57 gives "45,5".
             float tVal = Mathf.Floor((float)v * 10f) / 10f;
             int iVal = Mathf.FloorToInt(tVal);
-            int valuePart = Mathf.FloorToInt((tVal - iVal) * 10f);
+            int valuePart = Mathf.RoundToInt((tVal - iVal) * 10f);
 
             if (iVal == 100)
                 return "100";
