@@ -59,7 +59,7 @@ public class GridLayoutScaler : MonoBehaviour
             // must not be zero.
             var checkSpacing = (t.rect.height - additionalPadding - childCount / rows * g.cellSize.y) / (childCount / rows);
 
-            if (checkSpacing > minSpacing && checkSpacing < maxSpacing)
+            if (checkSpacing >= minSpacing && checkSpacing < maxSpacing)
             {
                 g.spacing = new Vector2(g.spacing.x, checkSpacing);
             }    

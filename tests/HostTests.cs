@@ -9,6 +9,7 @@ namespace Tests
     using chanceCalc;
     using Example;
     using UnityEngine;
+    using UnityEngine.EventSystems;
     using UnityEngine.UI;
     using Xunit;
 
@@ -115,6 +116,15 @@ namespace Tests
             string home = Run("drag qs none", "wait", "show");
             Assert.Same(host.Trunk.GetChild(23), host.Cards[23].transform.parent);
             Assert.Equal("board -- -- -- -- --", Shown(home, "board"));
+
+            // A second finger's card never starts dragging, so its end leaves the first drag on.
+            var data = new PointerEventData(EventSystem.current) { position = host.Cards[51].transform.position };
+            host.Cards[51].GetComponent<ItemDrag>().OnBeginDrag(data);
+            host.Cards[23].GetComponent<ItemDrag>().OnBeginDrag(data);
+            host.Cards[23].GetComponent<ItemDrag>().OnEndDrag(data);
+            Assert.True(ItemDrag.Dragging);
+            host.Cards[51].GetComponent<ItemDrag>().OnEndDrag(data);
+            Assert.False(ItemDrag.Dragging);
         }
 
         [Fact]
@@ -171,6 +181,10 @@ namespace Tests
             string empty = Run("drag kh none", "wait", "show");
             Assert.StartsWith("split ah --", Shown(empty, "split"));
             Assert.EndsWith("borders off on", Shown(empty, "split"));
+
+            // A longer slot array still takes the hand, each card to the slot of its index.
+            host.Split.ChangeCardParents(host.Board.slots.Take(3).ToArray());
+            Assert.Same(host.Board.slots[0].slot, host.Cards[51].transform.parent);
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace chanceCalc
 		public void OnBeginDrag (PointerEventData eventData)
 		{
 			// Only one card may be dragged at a time; a second pointer starting a drag is ignored
-			// here and again in OnDrag via selected.
+			// here and again in OnDrag and OnEndDrag via selected.
 			if (Dragging)
 				return;
 			Dragging = true;
@@ -91,6 +91,8 @@ namespace chanceCalc
 
 		public void OnEndDrag (PointerEventData eventData)
 		{
+			if (gameObject != selected)
+				return;
 			// The raycast runs before blocksRaycasts is restored, otherwise the dragged card
 			// itself could be the hit.
 			GameObject obj = rayCast ();
@@ -184,7 +186,7 @@ namespace chanceCalc
 
 		bool isChildOf(GameObject g) {
 			for (int i = 0; i < transform.childCount; i++)
-				if (g == transform.GetChild (i))
+				if (g == transform.GetChild (i).gameObject)
 					return true;
 			return false;
 

@@ -1021,7 +1021,7 @@ namespace chanceCalc
                     for (int i = 0; i <= 20; i++)
                     {
                         foreach (PlayerCard p in players)
-                            p.UpdateAlpha(stepSize * i, false, false);
+                            p.UpdateAlpha(stepSize / 4 * i, false, false);
 
                         splitOddsPlayer.UpdateAlpha((stepSize / 4 * i), false, false);
 

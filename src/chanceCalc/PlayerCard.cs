@@ -90,7 +90,7 @@ namespace chanceCalc
         {
             // Every Gamecards index needs an entry in newSlots; empty entries in Gamecards are
             // skipped.
-            if(newSlots.Length > slots.Length)
+            if(newSlots.Length < Gamecards.Length)
             {
                 return;
             }

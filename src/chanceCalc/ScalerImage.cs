@@ -29,9 +29,13 @@ namespace chanceCalc
             if (!rectTrans) {
                 init();
             }
+            if (text)
+            {
+                text.text = FormatPercent(TextValue);
+            }
             img.color = color;
             // Width must be at most 1. Larger values log an error and keep the old size, but the
-            // colour is already applied.
+            // text and colour are already applied.
             if (width > 1f) {
                 Debug.LogError("##ERROR WIDTH GREATER THAN 1");
                 return;
