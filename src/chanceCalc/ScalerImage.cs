@@ -12,7 +12,7 @@ namespace chanceCalc
     {
         public Image img;
         public Text text;
-        private Vector2 orignalSize = Vector2.zero;
+        private Vector2 originalSize = Vector2.zero;
         private float lastWidth;
         private RectTransform rectTrans;
 
@@ -21,7 +21,7 @@ namespace chanceCalc
         {
             rectTrans = img.gameObject.GetComponent<RectTransform>();
             // Widths are fractions of this size, captured once.
-            orignalSize = rectTrans.sizeDelta;
+            originalSize = rectTrans.sizeDelta;
         }
 
         public void UpdateImage(float width, Color color, double TextValue = 0d)
@@ -40,7 +40,7 @@ namespace chanceCalc
                 Debug.LogError("##ERROR WIDTH GREATER THAN 1");
                 return;
             }
-            rectTrans.sizeDelta = new Vector2(orignalSize.x * width, orignalSize.y);
+            rectTrans.sizeDelta = new Vector2(originalSize.x * width, originalSize.y);
             lastWidth = width;
         }
 
@@ -61,12 +61,12 @@ namespace chanceCalc
             // frame rate. Step 0 repeats the start values.
             for (int i = 0; i <= 30; i++)
             {
-                rectTrans.sizeDelta = new Vector2(orignalSize.x * (lastWidth + (widthDiff * (0.0333333351f * i))), orignalSize.y);
-                img.color = Color.Lerp(start, color, 0.0333333351f * i);
+                rectTrans.sizeDelta = new Vector2(originalSize.x * (lastWidth + (widthDiff * ((1f / 30f) * i))), originalSize.y);
+                img.color = Color.Lerp(start, color, (1f / 30f) * i);
                 yield return new WaitForEndOfFrame();
             }
             // Snap to the exact target so float steps don't leave drift for the next lastWidth.
-            rectTrans.sizeDelta = new Vector2(orignalSize.x * width, orignalSize.y);
+            rectTrans.sizeDelta = new Vector2(originalSize.x * width, originalSize.y);
             lastWidth = width;
         }
 
@@ -82,32 +82,32 @@ namespace chanceCalc
         /// </summary>
         private string FormatPercent(double v)
         {
-            string text = string.Empty;
-            float num = Mathf.Round((float)v * 1000f) / 10f;
-            float num2 = Mathf.Floor(num);
-            float num3 = Mathf.Round((num - num2) * 10f);
-            if (num == 100f)
+            string result = string.Empty;
+            float percent = Mathf.Round((float)v * 1000f) / 10f;
+            float whole = Mathf.Floor(percent);
+            float tenth = Mathf.Round((percent - whole) * 10f);
+            if (percent == 100f)
             {
                 return "100 %";
             }
-            if (num2 == 0f)
+            if (whole == 0f)
             {
-                text += "0";
+                result += "0";
             }
             else
             {
-                text += num2;
+                result += whole;
             }
-            if (num3 <= 0f)
+            if (tenth <= 0f)
             {
-                text += ",0";
+                result += ",0";
             }
             else
             {
-                text = text + "," + num3;
+                result = result + "," + tenth;
             }
-            text += " %";
-            return text;
+            result += " %";
+            return result;
         }
     }
 }
