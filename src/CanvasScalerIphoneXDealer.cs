@@ -28,12 +28,12 @@ public class CanvasScalerIphoneXDealer : MonoBehaviour
         {
             foreach (RectTransform r in phones[index].UIItems)
             {
-                Vector3 temp = r.GetComponent<RectTransform>().anchoredPosition;
+                Vector3 temp = r.anchoredPosition;
                 // Subtracting lowerBy moves each item down by that many anchored units, once at
                 // start.
                 temp.y -= phones[index].lowerBy;
-                r.GetComponent<RectTransform>().anchoredPosition = temp;
-                Debug.Log(r.GetComponent<RectTransform>().anchoredPosition.y);
+                r.anchoredPosition = temp;
+                Debug.Log(r.anchoredPosition.y);
             }
         }
     }

@@ -69,7 +69,7 @@ public class UIManager : MonoBehaviour
         {
             _anim.SetBool("Upsell", true);
         }
-        else if (!v)
+        else
         {
             _anim.SetBool("Upsell", false);
         }

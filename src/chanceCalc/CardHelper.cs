@@ -46,8 +46,8 @@ namespace chanceCalc
                 for (var i = 0; i < _numOfPlayers; i++)
                 {
                     // Rounds to four decimals, e.g. 1234 wins out of 5000 outcomes gives 0.2468.
-                    chances[0, i] = Mathf.RoundToInt((float)((double)wins[i] / (double)count) * 10000f) / 10000d;  // win chance as double from 0 to 1
-                    chances[1, i] = Mathf.RoundToInt((float)((double)ties[i] / (double)count) * 10000f) / 10000d;  // tie chance as double from 0 to 1
+                    chances[0, i] = Mathf.RoundToInt((float)((double)wins[i] / count) * 10000f) / 10000d;  // win chance as double from 0 to 1
+                    chances[1, i] = Mathf.RoundToInt((float)((double)ties[i] / count) * 10000f) / 10000d;  // tie chance as double from 0 to 1
                 }
                 return chances;
 			}

@@ -30,7 +30,7 @@ namespace chanceCalc
 			// The int is cast directly to Card, and the object is renamed to the enum's name.
 			card = (Card)value;
             mover = GetComponent<ItemDrag>();
-            this.gameObject.name = ((Card)value).ToString();
+            this.gameObject.name = card.ToString();
             SetImg(CardHelper.GetCardPos(card));
         }
 

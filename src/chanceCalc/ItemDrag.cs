@@ -158,13 +158,11 @@ namespace chanceCalc
 			EventSystem eventSystem = EventSystem.current;
 			List<RaycastResult> r = new List<RaycastResult>();
 			PointerEventData Pdata = new PointerEventData (eventSystem);
-			Vector2[] arrAr = new Vector2[raycastPositions.Length];
 			int len = raycastPositions.Length;
-			arrAr = raycastPositions;
 			for(int i = 0; i < len; i++) {
 				// Offsets are added on x and subtracted on y, so positive y samples points below
 				// the card centre; the first card or slot hit in offset order wins.
-				Pdata.position = new Vector2(vect.x + arrAr[i].x , vect.y - arrAr[i].y);
+				Pdata.position = new Vector2(vect.x + raycastPositions[i].x , vect.y - raycastPositions[i].y);
 				eventSystem.RaycastAll(Pdata, r);  
 				for(int j = 0; j < r.Count; j++)
 				{

@@ -426,7 +426,7 @@ namespace chanceCalc
             if (players.Count < 8)
             {
 
-                GameObject play = Instantiate(PlayerParent) as GameObject;
+                GameObject play = Instantiate(PlayerParent);
                 play.transform.SetParent(PlayerListParent);
 
                 play.transform.localScale = Vector3.one;
@@ -583,8 +583,6 @@ namespace chanceCalc
 
 
 
-                int time = 0;
-
                 // Waits until the job leaves the running list, is cancelled, or a newer change is
                 // flagged. In the last case the job is cancelled below.
                 while (ThreadManager.jobs.ContainsKey(job) == true && ThreadManager.jobs[job].IsCanceled == false && UpdatePersentage == false)
@@ -613,7 +611,7 @@ namespace chanceCalc
                     if (finishedJob.IsCanceled == false)
                     {
                         oddsGraphics(((OddsJob)finishedJob).OutData);
-                        GoogleAnalyticsV3.instance.LogTiming("ThreadTime", (long)(finishedJob as ThreadedJob).ThreadTime("NormalOdds"), "NormalOdds", string.Empty);
+                        GoogleAnalyticsV3.instance.LogTiming("ThreadTime", (long)finishedJob.ThreadTime("NormalOdds"), "NormalOdds", string.Empty);
                         jobWasCancelled = false;
                     }
                     else
@@ -729,7 +727,7 @@ namespace chanceCalc
                     if (finishedJob.IsCanceled == false)
                     {
                         SplitOddsGraphics(((GetSplitOddsJob)finishedJob).outputValue, ((GetSplitOddsJob)finishedJob).playerwins);
-                        GoogleAnalyticsV3.instance.LogTiming("ThreadTime", (long)(finishedJob as ThreadedJob).ThreadTime("SplitOdds"), "SplitOdds", string.Empty);
+                        GoogleAnalyticsV3.instance.LogTiming("ThreadTime", (long)finishedJob.ThreadTime("SplitOdds"), "SplitOdds", string.Empty);
                         jobWasCancelled = false;
                     }
                     else
@@ -770,8 +768,6 @@ namespace chanceCalc
             int length = data.Length;
 
             double maxValue = -1;
-
-            double D = data.Sum();
 
             for (int i = 0; i < length; i++)
             {

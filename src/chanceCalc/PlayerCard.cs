@@ -219,9 +219,9 @@ namespace chanceCalc
 
         public virtual bool hasAcard()
         {
-            for (int i = slots.Length, j = 0; j < i; j++)
+            for (int i = 0; i < slots.Length; i++)
             {
-                if (slots[j].HasCard())
+                if (slots[i].HasCard())
                 {
                     return true;
                 }
@@ -263,8 +263,7 @@ namespace chanceCalc
         /// </summary>
         public void ResetCards()
         {
-            Card[] array = this.cards;
-            foreach (Card card in array)
+            foreach (Card card in cards)
             {
                 if (card != Card.None)
                 {
@@ -275,16 +274,15 @@ namespace chanceCalc
 
         public int Count()
         {
-            int num = 0;
-            Card[] array = cards;
-            foreach (Card card in array)
+            int count = 0;
+            foreach (Card card in cards)
             {
                 if (card != Card.None)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public void ResetColor()
