@@ -42,7 +42,8 @@ public class GameManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // Nothing in these files sets currentScene, so while it stays 0 back always quits.
+            // currentScene is the layout OpenLayout opened last: back quits from layout 0 and
+            // returns to it from the others.
             if (currentScene == 0)
             {
                 Application.Quit();
